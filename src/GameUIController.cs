@@ -138,7 +138,7 @@ public class GameUIController : MonoBehaviour
         GameCompletedDialogue.SetActive(true);
 		Constants.GameCompleted = true;
         PlayerPrefs.SetInt(Constants.totalCoins, PlayerPrefs.GetInt(Constants.totalCoins) + Random.Range(5000,10000));
-		if (MenuUIManager.selectedMode == GameModes.ForestMode){
+		if (MenuUIManager.selectedMode == ModeSelection.Forest){
 			// Only clearing the highest unlocked level advances the unlock; replaying an earlier
 			// one changes nothing. E.g. stored 3 and level 3 cleared gives 4.
 			if(Constants.level==PlayerPrefs.GetInt(Constants.LastLevelUnLock))
@@ -195,7 +195,7 @@ public class GameUIController : MonoBehaviour
         if(Constants.level!=10)
         {
     		Constants.level++;
-			if(MenuUIManager.selectedMode==GameModes.ForestMode)
+			if(MenuUIManager.selectedMode==ModeSelection.Forest)
 			{
         		SceneManager.LoadScene ("GamePlayForest");
 			}else{

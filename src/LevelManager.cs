@@ -5,7 +5,7 @@ public class LevelManager : MonoBehaviour {
 	public GameObject[] levelsDesertMode;
 	// Use this for initialization
 	void Start () {
-		if(MenuUIManager.selectedMode==GameModes.ForestMode)
+		if(MenuUIManager.selectedMode==ModeSelection.Forest)
 		{
 			// Level is 1-based, so each mode array needs at least level entries.
 			levelsForestMode[Constants.level-1].SetActive(true);

@@ -33,7 +33,7 @@ public class LevelSelection : MonoBehaviour {
 			PlayerPrefs.SetInt(Constants.LastLevelUnLock,1);
 			PlayerPrefs.SetInt(Constants.LastLevelUnLockDesertMode,1);
 		}
-		if(MenuUIManager.selectedMode==GameModes.ForestMode)
+		if(MenuUIManager.selectedMode==ModeSelection.Forest)
 		{
 			lastunlock=PlayerPrefs.GetInt(Constants.LastLevelUnLock);
 
@@ -53,7 +53,7 @@ public class LevelSelection : MonoBehaviour {
 		}
 
 		Debug.Log(MenuUIManager.selectedMode);
-		if(MenuUIManager.selectedMode==GameModes.ForestMode)
+		if(MenuUIManager.selectedMode==ModeSelection.Forest)
 		{
 			// Preselects the highest unlocked level, so Play without a choice starts there.
 			Constants.level=(lastunlock);
@@ -79,7 +79,7 @@ public class LevelSelection : MonoBehaviour {
 			levelsDesertMode[i].transform.FindChild("h").gameObject.SetActive(false);
 
 		}
-		if(MenuUIManager.selectedMode==GameModes.ForestMode)
+		if(MenuUIManager.selectedMode==ModeSelection.Forest)
 		{
 			// Hides whichever child is first in the hierarchy.
 			levels[lvl-1].transform.GetChild(0).gameObject.SetActive(false);

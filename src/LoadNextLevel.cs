@@ -9,7 +9,7 @@ public class LoadNextLevel : MonoBehaviour {
     }
 
 	void Start () {
-	
+		LoadGame();
 	}
 	
 	void Update () 
