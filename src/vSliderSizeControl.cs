@@ -24,6 +24,7 @@ public class vSliderSizeControl : MonoBehaviour {
         if (rectTransform && slider && slider.maxValue != oldMaxValue)
         {
             Vector2 sizeDelta = rectTransform.sizeDelta;
+            sizeDelta.x = slider.maxValue * multipScale;
             rectTransform.sizeDelta = sizeDelta;
             oldMaxValue = slider.maxValue;
         }
