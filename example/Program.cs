@@ -66,7 +66,7 @@ public static class Program {
 			var rect = g.GetComponent<RectTransform>();
 			Console.WriteLine(path + (text ? " text \"" + text.text + "\"" : "")
 				+ (button ? " interactable " + button.interactable : "")
-				+ (anim ? " " + anim.clip.name + " speed " + anim[anim.clip.name].speed + " time " + anim[anim.clip.name].time : "")
+				+ (anim ? " " + anim.clip.name + " speed " + anim[anim.clip.name].speed + " time " + anim[anim.clip.name].time + (anim.isPlaying ? " playing" : "") : "")
 				+ (rect ? " sizeDelta " + rect.sizeDelta.x + " x " + rect.sizeDelta.y : ""));
 		}
 		Console.WriteLine("scene " + Application.loadedLevelName + ", timeScale " + Time.timeScale + ", level " + Constants.level

@@ -150,6 +150,7 @@ namespace UnityEngine {
 			}
 		}
 		public void Play() { this[clip.name].playing = true; }
+		public bool isPlaying { get { return states.Values.Any(s => s.playing); } }
 		internal void Tick(float deltaTime) {
 			foreach (var s in states.Values.Where(s => s.playing)) {
 				s.time += s.speed * deltaTime;
