@@ -45,7 +45,7 @@ public static class Program {
 				var name = words[0].Split('.');
 				var script = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().Name == name[0])
 					?? throw new ArgumentException("no active " + name[0]);
-				var method = script.GetType().GetMethod(name[1]);
+				var method = script.GetType().GetMethod(name[1]) ?? throw new ArgumentException("no method " + words[0]);
 				method.Invoke(script, method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType)).ToArray());
 				break;
 		}
