@@ -88,7 +88,7 @@ public static class Scenes {
 	static GameObject Level(string name, GameObject particle) {
 		var level = Make(name, null, false);
 		foreach (var pick in new[] { "CoinPick", "TimePick", "FinalMedalPick" }) {
-			var item = Make(pick, level).AddComponent<vPickupItem>();
+			var item = Add<vPickupItem>(pick, level);
 			item.gameObject.AddComponent<AudioSource>();
 			Add<Renderer>("Model", item.gameObject);
 			item._audioClip = Clip(pick);
