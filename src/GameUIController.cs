@@ -139,11 +139,11 @@ public class GameUIController : MonoBehaviour
 		Constants.GameCompleted = true;
         PlayerPrefs.SetInt(Constants.totalCoins, PlayerPrefs.GetInt(Constants.totalCoins) + Random.Range(5000,10000));
 		if (MenuUIManager.selectedMode == ModeSelection.Forest){
-			// Only clearing the highest unlocked level advances the unlock; replaying an earlier
-			// one changes nothing. E.g. stored 3 and level 3 cleared gives 4.
+			// Only clearing the highest unlocked level advances the unlock, up to the last level 10;
+			// replaying an earlier one changes nothing. E.g. stored 3 and level 3 cleared gives 4.
 			if(Constants.level==PlayerPrefs.GetInt(Constants.LastLevelUnLock))
 			{
-				PlayerPrefs.SetInt(Constants.LastLevelUnLock,PlayerPrefs.GetInt(Constants.LastLevelUnLock)+1);
+				PlayerPrefs.SetInt(Constants.LastLevelUnLock,Mathf.Min(PlayerPrefs.GetInt(Constants.LastLevelUnLock)+1,10));
 				// This "Level"+n key is written the same way by both modes.
 				string value="Level"+Constants.level;
 				PlayerPrefs.SetInt(value,1);
@@ -151,7 +151,7 @@ public class GameUIController : MonoBehaviour
 		}else{
 			if(Constants.level==PlayerPrefs.GetInt(Constants.LastLevelUnLockDesertMode))
 			{
-				PlayerPrefs.SetInt(Constants.LastLevelUnLockDesertMode,PlayerPrefs.GetInt(Constants.LastLevelUnLockDesertMode)+1);
+				PlayerPrefs.SetInt(Constants.LastLevelUnLockDesertMode,Mathf.Min(PlayerPrefs.GetInt(Constants.LastLevelUnLockDesertMode)+1,10));
 				string value="Level"+Constants.level;
 				PlayerPrefs.SetInt(value,1);
 			}

@@ -69,7 +69,7 @@ public class GamePlayTests {
 	[Theory]
 	[InlineData("Forest")]
 	[InlineData("Desert")]
-	public void WinningTheHighestLevelUnlocksTheNextOfThatModeOnlyAndAReplayNothing(string mode) {
+	public void WinningTheHighestLevelUnlocksTheNextOfThatModeOnlyUpToTheLastAndAReplayNothing(string mode) {
 		Game.Level(mode, 3);
 		Game.Run("GameUIController.OK", "touch FinalMedalPick");
 		int coins = Coins();
@@ -87,6 +87,10 @@ public class GamePlayTests {
 		Unlocked();
 		Win();
 		Unlocked();
+		Game.Level(mode, 10);
+		Win();
+		Game.Run("GameUIController.Home", "MenuUIManager.PlayMainMenu", "MenuUIManager.PlayRobotSelection", "MenuUIManager.ForestModeSelected");
+		Assert.Equal(10, PlayerPrefs.GetInt(mode == "Forest" ? Constants.LastLevelUnLock : Constants.LastLevelUnLockDesertMode));
 	}
 
 	[Fact]

@@ -93,6 +93,7 @@ namespace UnityEngine {
 		static System.Random random = new System.Random();
 		public static int Range(int min, int max) { return random.Next(min, max); }
 	}
+	public static class Mathf { public static int Min(int a, int b) { return Math.Min(a, b); } }
 	public static class Debug { public static void Log(object message) { Console.WriteLine(message); } }
 
 	public static class PlayerPrefs {
