@@ -40,7 +40,7 @@ public class GameUIController : MonoBehaviour
         Constants.attackonBomb = false;
 		instance = this;
 		objectiveDialogue.SetActive (true);
-		objectiveText.text=string.Empty+objectives[Random.Range(0,objectives.Length)];
+		objectiveText.text=objectives[Random.Range(0,objectives.Length)];
 
 		// First run seeds the win counter and the rated flag (0 means not yet rated).
 		if(!PlayerPrefs.HasKey(Constants.rateGame))
@@ -145,15 +145,13 @@ public class GameUIController : MonoBehaviour
 			{
 				PlayerPrefs.SetInt(Constants.LastLevelUnLock,Mathf.Min(PlayerPrefs.GetInt(Constants.LastLevelUnLock)+1,10));
 				// This "Level"+n key is written the same way by both modes.
-				string value="Level"+Constants.level;
-				PlayerPrefs.SetInt(value,1);
+				PlayerPrefs.SetInt("Level"+Constants.level,1);
 			}
 		}else{
 			if(Constants.level==PlayerPrefs.GetInt(Constants.LastLevelUnLockDesertMode))
 			{
 				PlayerPrefs.SetInt(Constants.LastLevelUnLockDesertMode,Mathf.Min(PlayerPrefs.GetInt(Constants.LastLevelUnLockDesertMode)+1,10));
-				string value="Level"+Constants.level;
-				PlayerPrefs.SetInt(value,1);
+				PlayerPrefs.SetInt("Level"+Constants.level,1);
 			}
 
 		}

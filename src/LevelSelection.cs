@@ -56,10 +56,10 @@ public class LevelSelection : MonoBehaviour {
 		if(MenuUIManager.selectedMode==ModeSelection.Forest)
 		{
 			// Preselects the highest unlocked level, so Play without a choice starts there.
-			Constants.level=(lastunlock);
+			Constants.level=lastunlock;
 			levels[Constants.level-1].transform.FindChild("h").gameObject.SetActive(true);
 		}else{
-			Constants.level=(lastunlock);
+			Constants.level=lastunlock;
 			levelsDesertMode[Constants.level-1].transform.FindChild("h").gameObject.SetActive(true);
 		}
 		Debug.Log(Constants.level);
