@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine.SceneManagement;
 
 public class LevelSelection : MonoBehaviour {
-	private string st;
+	private string sceneName;
 	public GameObject loading;
 	public AudioClip buttonSound;
 	public AudioSource aud;
@@ -89,7 +89,7 @@ public class LevelSelection : MonoBehaviour {
 			levelsDesertMode[lvl-1].transform.FindChild("h").gameObject.SetActive(true);
 		}
 
-		st = "Scene1";
+		sceneName = "Scene1";
 		Constants.level=lvl;
 		Debug.Log(Constants.level);
 	}
@@ -102,8 +102,8 @@ public class LevelSelection : MonoBehaviour {
 	}
 
 	public void Play(){
-		st = "Scene1";
-		if(st!=null)
+		sceneName = "Scene1";
+		if(sceneName!=null)
 		{
 			aud.PlayOneShot (buttonSound);			
 			loading.SetActive(true);

@@ -16,9 +16,9 @@ public class vPickupItem : MonoBehaviour {
 		// Renderers are hidden but the object lingers for a second, so the playing-sound check
 		// keeps a second touch in that window from paying out again.
 		if (other.tag.Equals ("Player") && !_audioSource.isPlaying) {
-			Renderer[] _renderer = this.GetComponentsInChildren<Renderer> ();
+			Renderer[] renderers = this.GetComponentsInChildren<Renderer> ();
 			
-			foreach (Renderer item in _renderer) {
+			foreach (Renderer item in renderers) {
 				item.enabled = false;
 			}
 			
